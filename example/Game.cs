@@ -54,7 +54,8 @@ public static class Game
         Application.Frame(Step);
     }
 
-    // The loaded scene, then each active object with the sprite [c3] or "text" it shows, and (playing).
+    // The loaded scene, then each active object with the sprite [c3] or "text" it shows, and (playing): one line,
+    // as a text's trailing line break (a level read from saved.ascr ends with one) shows nothing.
     public static string Look()
     {
         string seen = Application.loadedLevelName;
@@ -70,7 +71,7 @@ public static class Game
             }
             if (text != null)
             {
-                seen += " \"" + text.text + "\"";
+                seen += " \"" + text.text.Trim() + "\"";
             }
             if (audio != null && audio.isPlaying)
             {

@@ -125,7 +125,7 @@ public class JobTests
         Game.Tap("Continuebt");
         Game.Wait(2f);
         Assert.StartsWith("Colourful ", Game.Look());
-        Assert.Contains(" level \"5", Game.Look());
+        Assert.Contains(" level \"5\"", Game.Look());
     }
 
     [Fact]

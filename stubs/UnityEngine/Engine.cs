@@ -59,7 +59,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             EventSystems.EventSystem.NextFrame();
             MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
-            foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
                 Send(behaviour, "Start");
@@ -68,7 +68,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour behaviour in behaviours)
                 {
-                    if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
+                    if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                     {
                         Send(behaviour, message);
                     }
