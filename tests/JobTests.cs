@@ -148,21 +148,22 @@ public class JobTests
     [Fact]
     public void LevelCountsDownSendsTheCyclesThenShowsTheColours()
     {
+        Func<string, Vector2> at = name => GameObject.Find(name).GetComponent<RectTransform>().anchoredPosition;
         ToMenu();
         Game.Tap("NewGamebt");
         WaitFor(() => Var.Process == "start");
         Game.Wait(0.1f);
         Assert.Contains(" startSound (playing) traffic0 traffictext0 \"3\"", Game.Look());
         WaitFor(() => Var.Process == "gameplay");
-        Vector2 start = GameObject.Find("startpoint").GetComponent<RectTransform>().anchoredPosition;
+        Vector2 start = at("startpoint");
         Game.Wait(3.1f);
-        Vector2 moved = GameObject.Find("startpoint").GetComponent<RectTransform>().anchoredPosition;
-        Assert.Equal(start.x, moved.x);
-        Assert.NotEqual(start.y, moved.y);
+        Assert.Equal(start.x, at("startpoint").x);
+        Assert.NotEqual(start.y, at("startpoint").y);
         Assert.Contains(" cycle [" + Play.shownCycle[0] + "]", Game.Look());
         WaitFor(() => Var.Process == "remember");
+        Vector2[] still = { at("startpoint"), at("endpoint") };
         Game.Wait(1f);
-        Assert.Equal(moved.x, GameObject.Find("startpoint").GetComponent<RectTransform>().anchoredPosition.x);
+        Assert.Equal(still, new[] { at("startpoint"), at("endpoint") });
         Assert.Equal(3, Play.shownCycle.Count);
         Assert.EndsWith(" (playing) level \"1\" startpoint endpoint ansposition c1 [c1] c2 [c2] c3 [c3] c4 [c4]", Game.Look());
     }
