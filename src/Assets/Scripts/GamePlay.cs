@@ -23,7 +23,7 @@ public class GamePlay : MonoBehaviour {
     string clickedCycle = string.Empty;
     bool doOnce_enableCycle = true;
 
-    bool doone_activePointsMotion = true;
+    bool doOnce_activePointsMotion = true;
     bool doOnce_endlevel = true;
 
     bool doOnce_enableSound = true;
@@ -107,12 +107,12 @@ public class GamePlay : MonoBehaviour {
 
             timeToGenerateCycle -= Time.deltaTime;
 
-            if (doone_activePointsMotion)
+            if (doOnce_activePointsMotion)
             {
 
                 GameObject.Find("startpoint").GetComponent<itemsMotion>().enabled = true;
                 GameObject.Find("endpoint").GetComponent<itemsMotion>().enabled = true;
-                doone_activePointsMotion = false;
+                doOnce_activePointsMotion = false;
 
             }
             if (timeToGenerateCycle <= 0f)
